@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so it has no behaviour.
+/// </summary>
+internal class be
+{
+}
