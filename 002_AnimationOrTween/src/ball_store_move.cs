@@ -65,10 +65,10 @@ public class ball_store_move : MonoBehaviour
 		else if (home.selected_ball == 14)
 		{
 			this.ball[0].GetComponent<UI2DSprite>().sprite2D = this.none;
-			this.ball[1].GetComponent<UI2DSprite>().sprite2D = this.ball_text[12];
-			this.ball[2].GetComponent<UI2DSprite>().sprite2D = this.ball_text[13];
-			this.ball[3].GetComponent<UI2DSprite>().sprite2D = this.ball_text[14];
-			this.ball[4].GetComponent<UI2DSprite>().sprite2D = this.ball_text[15];
+			this.ball[1].GetComponent<UI2DSprite>().sprite2D = this.ball_text[11];
+			this.ball[2].GetComponent<UI2DSprite>().sprite2D = this.ball_text[12];
+			this.ball[3].GetComponent<UI2DSprite>().sprite2D = this.ball_text[13];
+			this.ball[4].GetComponent<UI2DSprite>().sprite2D = this.ball_text[14];
 			this.ball[5].GetComponent<UI2DSprite>().sprite2D = this.ball_text[16];
 			this.ball[6].GetComponent<UI2DSprite>().sprite2D = this.ball_text[16];
 		}
