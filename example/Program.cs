@@ -49,7 +49,7 @@ public static class game_host
 			}
 			break;
 		case "tap":
-			touch (Vector2Zero, TouchPhase.Began, TouchPhase.Ended);
+			touch (new Vector2 (), TouchPhase.Began, TouchPhase.Ended);
 			break;
 		case "swipe":
 			touch (words [1] == "up" ? new Vector2 (0, 40) : new Vector2 (words [1] == "left" ? -40 : 40, 0), TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended);
@@ -76,8 +76,6 @@ public static class game_host
 		}
 	}
 
-	static readonly Vector2 Vector2Zero = new Vector2 (0, 0);
-
 	/// <summary>
 	/// One frame a phase, the touch in the store's swipe area.
 	/// </summary>
@@ -85,7 +83,7 @@ public static class game_host
 	{
 		Input.mousePosition = new Vector3 (Screen.width * 0.7f, Screen.height * 0.4f, 0);
 		foreach (TouchPhase phase in phases) {
-			Input.touches = new[] { new Touch { phase = phase, deltaPosition = phase == TouchPhase.Moved ? delta : Vector2Zero } };
+			Input.touches = new[] { new Touch { phase = phase, deltaPosition = phase == TouchPhase.Moved ? delta : new Vector2 () } };
 			Engine.frame ();
 		}
 		Input.touches = new Touch[0];
