@@ -145,9 +145,7 @@ namespace UnityEngine
 	{
 		Began,
 		Moved,
-		Stationary,
 		Ended,
-		Canceled,
 	}
 
 	public struct Touch
