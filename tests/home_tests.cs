@@ -89,7 +89,7 @@ public class home_tests
 	}
 
 	[Fact]
-	public void the_music_loops_in_the_scene_named_engine_and_stops_elsewhere ()
+	public void the_music_loops_in_the_scene_named_engine_while_the_sound_is_on_and_stops_elsewhere ()
 	{
 		world.start ();
 		Engine.scenes ["Engine"] = () => {
@@ -97,6 +97,9 @@ public class home_tests
 			sound.AddComponent<AudioSource> ();
 			sound.AddComponent<SoundHandler> ().Bg = new AudioClip ("Bg");
 		};
+		world.run ("load Engine", "frames 2");
+		Assert.Equal (0, world.count ("sound: play Bg (loop)"));
+		PlayerPrefs.SetInt ("muzic", 1);
 		world.run ("load Engine", "frames 2");
 		SoundHandler handler = GameObject.Find ("SoundHandler").GetComponent<SoundHandler> ();
 		handler.enabled = false;

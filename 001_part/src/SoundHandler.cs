@@ -94,8 +94,9 @@ public class SoundHandler : MonoBehaviour
 		string scenename = Application.loadedLevelName;
 		
 		if (scenename == "Engine") {
-			// Skips the restart when Bg is already the clip, so the loop keeps its position.
-			if (audio.clip != Bg) {
+			// Skips the restart when Bg is already the clip, so the loop keeps its position, and
+			// stays silent while the sound is off, as the cues do.
+			if (audio.clip != Bg && PlayerPrefs.GetInt ("muzic") == 1) {
 				audio.clip = Bg;
 				audio.loop = true;
 				audio.Play ();
