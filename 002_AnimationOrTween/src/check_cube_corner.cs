@@ -39,7 +39,8 @@ public class check_cube_corner : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-			// Freezing the game cancels any tile that is falling.
+			// A jump (stop_movement) cancels a fall still in its one-second wait; one already dropping
+			// runs on.
 			if(ball_control.stop_movement){
 				StopCoroutine("start_down");
 				this.start_fall1 = false;

@@ -222,7 +222,7 @@ public class check_cube_corner1 : MonoBehaviour
 				{
 					destroy_left_random=abc_gm1;
 				}
-				else if(count_left_destroy > 2 & random_i <3)
+				else if(count_left_destroy > 2 & random_i <2)
 				{
 					Destroy(destroy_left_random);
 				}
