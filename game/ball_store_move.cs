@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Store carousel of seven sprite slots; slot 3 is the centre and shows ball number center_g_name
+/// Store carousel of seven sprite slots; slot 3 is the centre and shows ball number center_ball
 /// (1 to 15), with three neighbours on each side.
 /// </summary>
 public class ball_store_move : MonoBehaviour
@@ -28,8 +28,8 @@ public class ball_store_move : MonoBehaviour
 		this.ball[3].GetComponent<Animation>().AddClip(this.left_trans2, "lc2");
 		this.ball[4].GetComponent<Animation>().AddClip(this.left_common, "lc");
 		this.ball[5].GetComponent<Animation>().AddClip(this.left_common, "lc");
-		// center_g_name is 1-based, so ball N sits at ball_text[N - 1].
-		this.center_g_name = home.selected_ball;
+		// center_ball is 1-based, so ball N sits at ball_text[N - 1].
+		this.center_ball = home.selected_ball;
 		// Near either end of the list, slots that would index past it are filled with blank
 		// sprites instead.
 		if (home.selected_ball == 1)
@@ -126,13 +126,13 @@ public class ball_store_move : MonoBehaviour
 	/// </summary>
 	private void select_buy_fn()
 	{
-		if (home.ball_arr[this.center_g_name - 1] == 1 && PlayerPrefs.GetInt("selected_ball") != this.center_g_name)
+		if (home.ball_arr[this.center_ball - 1] == 1 && PlayerPrefs.GetInt("selected_ball") != this.center_ball)
 		{
 			this.select_btn.SetActive(true);
 			this.buy_btn.SetActive(false);
 			this.selected_text.SetActive(false);
 		}
-		else if (home.ball_arr[this.center_g_name - 1] == 1 && PlayerPrefs.GetInt("selected_ball") == this.center_g_name)
+		else if (home.ball_arr[this.center_ball - 1] == 1 && PlayerPrefs.GetInt("selected_ball") == this.center_ball)
 		{
 			this.selected_text.SetActive(true);
 			this.select_btn.SetActive(false);
@@ -143,7 +143,7 @@ public class ball_store_move : MonoBehaviour
 			this.selected_text.SetActive(false);
 			this.select_btn.SetActive(false);
 			this.buy_btn.SetActive(true);
-			this.buy_btn.transform.FindChild("coin1").gameObject.GetComponent<UILabel>().text = home.ball_buy_arr[this.center_g_name - 1].ToString();
+			this.buy_btn.transform.FindChild("coin1").gameObject.GetComponent<UILabel>().text = home.ball_buy_arr[this.center_ball - 1].ToString();
 		}
 	}
 
@@ -156,8 +156,8 @@ public class ball_store_move : MonoBehaviour
 		this.selected_text.SetActive(true);
 		this.select_btn.SetActive(false);
 		this.buy_btn.SetActive(false);
-		home.selected_ball = this.center_g_name;
-		PlayerPrefs.SetInt("selected_ball", this.center_g_name);
+		home.selected_ball = this.center_ball;
+		PlayerPrefs.SetInt("selected_ball", this.center_ball);
 	}
 
 	/// <summary>
@@ -165,15 +165,15 @@ public class ball_store_move : MonoBehaviour
 	/// </summary>
 	private void buy_fn()
 	{
-		if (home.ball_buy_arr[this.center_g_name - 1] <= PlayerPrefs.GetInt("coin"))
+		if (home.ball_buy_arr[this.center_ball - 1] <= PlayerPrefs.GetInt("coin"))
 		{
-			int num = PlayerPrefs.GetInt("coin");
-			num -= home.ball_buy_arr[this.center_g_name - 1];
-			PlayerPrefs.SetInt("coin", num);
+			int coins = PlayerPrefs.GetInt("coin");
+			coins -= home.ball_buy_arr[this.center_ball - 1];
+			PlayerPrefs.SetInt("coin", coins);
 			this.coin_text.GetComponent<UILabel>().text = PlayerPrefs.GetInt("coin").ToString();
-			int num2 = PlayerPrefs.GetInt("Character_unlock");
-			num2++;
-			PlayerPrefs.SetInt("Character_unlock", num2);
+			int character_unlock = PlayerPrefs.GetInt("Character_unlock");
+			character_unlock++;
+			PlayerPrefs.SetInt("Character_unlock", character_unlock);
 			// One purchase adds one to each of achievements 44 to 48. The array is saved after
 			// every increment.
 			for (int i = 44; i <= 48; i++)
@@ -191,7 +191,7 @@ public class ball_store_move : MonoBehaviour
 			SoundHandler.isball_unlock = true;
 			// The ownership flag is saved before set_texture, so the rebuilt sprites already show
 			// the bought ball's own art.
-			home.ball_arr[this.center_g_name - 1] = 1;
+			home.ball_arr[this.center_ball - 1] = 1;
 			PlayerPrefsX.SetIntArray("ball_array", home.ball_arr);
 			this.set_texture();
 			// During the slide, the new centre ball is still drawn in the slot it came from. That
@@ -199,11 +199,11 @@ public class ball_store_move : MonoBehaviour
 			// to show the unlocked art.
 			if (this.check_last_move == 2)
 			{
-				this.ball[4].GetComponent<UI2DSprite>().sprite2D = this.ball_text[this.center_g_name - 1];
+				this.ball[4].GetComponent<UI2DSprite>().sprite2D = this.ball_text[this.center_ball - 1];
 			}
 			if (this.check_last_move == 1)
 			{
-				this.ball[2].GetComponent<UI2DSprite>().sprite2D = this.ball_text[this.center_g_name - 1];
+				this.ball[2].GetComponent<UI2DSprite>().sprite2D = this.ball_text[this.center_ball - 1];
 			}
 			// Sets the buttons directly instead of calling select_buy_fn. A just-bought ball is
 			// owned but not yet active, so Select is the button to show.
@@ -219,54 +219,53 @@ public class ball_store_move : MonoBehaviour
 	/// </summary>
 	private void left_arrow()
 	{
-		if (this.center_g_name <= 15 && this.center_g_name > 1)
+		if (this.center_ball <= 15 && this.center_ball > 1)
 		{
 			SoundHandler.isswipe = true;
 			this.check_last_move = 1;
 			this.right_arrow_btn.SetActive(true);
 			// The same centre + i - 4 mapping as in Start, but for slots that will hold a valid
 			// index before the slide.
-			if (this.center_g_name > 3)
+			if (this.center_ball > 3)
 			{
-				int num = 0;
-				int num2 = 6;
-				if (this.center_g_name == 15)
+				int last_slot = 6;
+				if (this.center_ball == 15)
 				{
-					num2 = 5;
+					last_slot = 5;
 				}
-				for (int i = num; i <= num2; i++)
+				for (int i = 0; i <= last_slot; i++)
 				{
-					this.ball[i].GetComponent<UI2DSprite>().sprite2D = this.ball_text[this.center_g_name + i - 4];
+					this.ball[i].GetComponent<UI2DSprite>().sprite2D = this.ball_text[this.center_ball + i - 4];
 				}
-				if (this.center_g_name == 15)
+				if (this.center_ball == 15)
 				{
 					this.ball[4].GetComponent<UI2DSprite>().sprite2D = this.ball_text[16];
 				}
-				if (this.center_g_name == 14)
+				if (this.center_ball == 14)
 				{
 					this.ball[5].GetComponent<UI2DSprite>().sprite2D = this.ball_text[16];
 				}
 			}
-			else if (this.center_g_name == 3 || this.center_g_name == 2)
+			else if (this.center_ball == 3 || this.center_ball == 2)
 			{
 				// Near the start of the list, slots below the first ball are blanked. At centre 2
 				// the move reaches ball 1, so the left arrow is hidden.
-				int num4 = 5;
-				if (this.center_g_name == 3)
+				int first_slot = 5;
+				if (this.center_ball == 3)
 				{
-					num4 = 1;
+					first_slot = 1;
 					this.ball[0].GetComponent<UI2DSprite>().sprite2D = this.ball_text[16];
 				}
-				else if (this.center_g_name == 2)
+				else if (this.center_ball == 2)
 				{
-					num4 = 2;
+					first_slot = 2;
 					this.ball[0].GetComponent<UI2DSprite>().sprite2D = this.ball_text[16];
 					this.ball[1].GetComponent<UI2DSprite>().sprite2D = this.ball_text[16];
 					this.left_arrow_btn.SetActive(false);
 				}
-				for (int j = num4; j <= 5; j++)
+				for (int j = first_slot; j <= 5; j++)
 				{
-					this.ball[j].GetComponent<UI2DSprite>().sprite2D = this.ball_text[this.center_g_name + j - 4];
+					this.ball[j].GetComponent<UI2DSprite>().sprite2D = this.ball_text[this.center_ball + j - 4];
 				}
 			}
 			// Slot 0 slides in and slot 6 slides out of view.
@@ -280,7 +279,7 @@ public class ball_store_move : MonoBehaviour
 			this.ball[6].SetActive(false);
 			// Decremented only after the sprites are placed, because all the indices above use the
 			// old centre.
-			this.center_g_name--;
+			this.center_ball--;
 			this.select_buy_fn();
 		}
 	}
@@ -291,56 +290,56 @@ public class ball_store_move : MonoBehaviour
 	/// </summary>
 	private void right_arrow()
 	{
-		if (this.center_g_name < 15)
+		if (this.center_ball < 15)
 		{
 			SoundHandler.isswipe = true;
 			this.check_last_move = 2;
 			this.left_arrow_btn.SetActive(true);
-			if (this.center_g_name < 13)
+			if (this.center_ball < 13)
 			{
-				int num;
-				switch (this.center_g_name)
+				int first_slot;
+				switch (this.center_ball)
 				{
-				// num is the first slot that maps to a real ball. At centre 1, slots 0 to 2 would
+				// first_slot is the first slot that maps to a real ball. At centre 1, slots 0 to 2 would
 				// map below index 0.
 				case 1:
-					num = 3;
+					first_slot = 3;
 					this.ball[2].GetComponent<UI2DSprite>().sprite2D = this.ball_text[16];
 					break;
 				case 2:
-					num = 2;
+					first_slot = 2;
 					this.ball[1].GetComponent<UI2DSprite>().sprite2D = this.ball_text[16];
 					break;
 				case 3:
-					num = 1;
+					first_slot = 1;
 					break;
 				default:
-					num = 0;
+					first_slot = 0;
 					break;
 				}
-				for (int i = num; i <= 6; i++)
+				for (int i = first_slot; i <= 6; i++)
 				{
-					this.ball[i].GetComponent<UI2DSprite>().sprite2D = this.ball_text[this.center_g_name + i - 4];
+					this.ball[i].GetComponent<UI2DSprite>().sprite2D = this.ball_text[this.center_ball + i - 4];
 				}
 			}
-			else if (this.center_g_name == 13 || this.center_g_name == 14)
+			else if (this.center_ball == 13 || this.center_ball == 14)
 			{
-				int num2 = 5;
-				if (this.center_g_name == 13)
+				int last_slot = 5;
+				if (this.center_ball == 13)
 				{
-					num2 = 5;
+					last_slot = 5;
 					this.ball[6].GetComponent<UI2DSprite>().sprite2D = this.ball_text[16];
 				}
-				else if (this.center_g_name == 14)
+				else if (this.center_ball == 14)
 				{
-					num2 = 4;
+					last_slot = 4;
 					this.ball[5].GetComponent<UI2DSprite>().sprite2D = this.ball_text[16];
 					this.ball[6].GetComponent<UI2DSprite>().sprite2D = this.ball_text[16];
 					this.right_arrow_btn.SetActive(false);
 				}
-				for (int j = 0; j <= num2; j++)
+				for (int j = 0; j <= last_slot; j++)
 				{
-					this.ball[j].GetComponent<UI2DSprite>().sprite2D = this.ball_text[this.center_g_name + j - 4];
+					this.ball[j].GetComponent<UI2DSprite>().sprite2D = this.ball_text[this.center_ball + j - 4];
 				}
 			}
 			this.ball[6].SetActive(true);
@@ -351,7 +350,7 @@ public class ball_store_move : MonoBehaviour
 			this.ball[4].GetComponent<Animation>().Play("rc2");
 			this.ball[5].GetComponent<Animation>().Play("rc");
 			this.ball[6].GetComponent<Animation>().Play("rc");
-			this.center_g_name++;
+			this.center_ball++;
 			this.select_buy_fn();
 		}
 	}
@@ -364,7 +363,7 @@ public class ball_store_move : MonoBehaviour
 	{
 		float x = Input.mousePosition.x;
 		// Converts Unity's bottom-up y value into a distance measured from the top of the screen.
-		float num = (float)Screen.height - Input.mousePosition.y;
+		float y = Screen.height - Input.mousePosition.y;
 		if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
 		{
 			this.gettouch = false;
@@ -375,19 +374,19 @@ public class ball_store_move : MonoBehaviour
 			// Only counts drags in the right 56% of the width, between 44% and 90% of the height
 			// from the top. A leftward move of more than 5 pixels in one frame advances to the
 			// next ball.
-			if (x > (float)Screen.width * 0.44f && x < (float)Screen.width && num > (float)Screen.height * 0.44f && num < (double)Screen.height * 0.9 && deltaPosition.x < -5f && !this.gettouch)
+			if (x > Screen.width * 0.44f && x < Screen.width && y > Screen.height * 0.44f && y < Screen.height * 0.9 && deltaPosition.x < -5f && !this.gettouch)
 			{
 				this.gettouch = true;
-				if (this.center_g_name < 15)
+				if (this.center_ball < 15)
 				{
 					SoundHandler.isswipe = true;
 					this.right_arrow();
 				}
 			}
-			if (x > (float)Screen.width * 0.44f && x < (float)Screen.width && num > (float)Screen.height * 0.44f && num < (double)Screen.height * 0.9 && deltaPosition.x > 5f && !this.gettouch)
+			if (x > Screen.width * 0.44f && x < Screen.width && y > Screen.height * 0.44f && y < Screen.height * 0.9 && deltaPosition.x > 5f && !this.gettouch)
 			{
 				this.gettouch = true;
-				if (this.center_g_name <= 15 && this.center_g_name > 1)
+				if (this.center_ball <= 15 && this.center_ball > 1)
 				{
 					SoundHandler.isswipe = true;
 					this.left_arrow();
@@ -414,7 +413,7 @@ public class ball_store_move : MonoBehaviour
 
 	public Sprite none;
 
-	private int center_g_name;
+	private int center_ball;
 
 	public GameObject left_arrow_btn;
 
