@@ -75,20 +75,20 @@ public class check_cube_corner : MonoBehaviour {
 	void first_forward(){
 		check_prev_block = 1;
 
-		int a = Random.Range (1, 3);
-		if (a == 3) {
-			a = 1;
+		int rand_scale_z = Random.Range (1, 3);
+		if (rand_scale_z == 3) {
+			rand_scale_z = 1;
 		}
-		a = 1;
+		rand_scale_z = 1;
 		Vector3 temp_pos = Vector3.Scale ((parent_base.transform.localScale / 2), new Vector3 (-1, 1, 1));
 		
-		GameObject abc_gm = Instantiate (Resources.Load ("prefab/forward_base"), Vector3.zero, Quaternion.Euler (0,0,0)) as GameObject;
-		abc_gm.transform.position = new Vector3 (temp_pos.x, 0, temp_pos.z);
+		GameObject new_base = Instantiate (Resources.Load ("prefab/forward_base"), Vector3.zero, Quaternion.Euler (0,0,0)) as GameObject;
+		new_base.transform.position = new Vector3 (temp_pos.x, 0, temp_pos.z);
 
-		abc_gm.transform.localScale = new Vector3(1,1,a);
+		new_base.transform.localScale = new Vector3(1,1,rand_scale_z);
 		
 
-		parent_base = abc_gm;
+		parent_base = new_base;
 
 		StartCoroutine("random_gen");
 
@@ -129,21 +129,21 @@ public class check_cube_corner : MonoBehaviour {
 					}
 					rand_scale_z = 1;
 					float get_scale = parent_base.transform.localScale.x;
-					GameObject abc_gm = Instantiate (Resources.Load ("prefab/forward_base"), Vector3.zero, Quaternion.Euler (0,0,0)) as GameObject;
-					abc_gm.transform.position = new Vector3 (parent_base.transform.position.x + get_scale, 0, parent_base.transform.position.z-get_scale);
+					GameObject new_base = Instantiate (Resources.Load ("prefab/forward_base"), Vector3.zero, Quaternion.Euler (0,0,0)) as GameObject;
+					new_base.transform.position = new Vector3 (parent_base.transform.position.x + get_scale, 0, parent_base.transform.position.z-get_scale);
 
 					// The wait lets the new tile's Cube trigger register any overlap with a side
 					// wall before the flags are read.
 					yield return new WaitForSeconds(0.05f);
 
-					if( abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll ){
+					if( new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll ){
 						// A tile that touches a wall is removed at once, so the next attempt still
 						// builds from the same parent_base.
-						DestroyImmediate(abc_gm);
+						DestroyImmediate(new_base);
 						i--;
 					}
-					else if( abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll ){
-						DestroyImmediate(abc_gm);
+					else if( new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll ){
+						DestroyImmediate(new_base);
 						i--;
 					}
 					else{
@@ -151,9 +151,9 @@ public class check_cube_corner : MonoBehaviour {
 						check_three_together=0;
 						check_three_together1 = 0;
 
-						abc_gm.transform.localScale = new Vector3(1,1,rand_scale_z);
+						new_base.transform.localScale = new Vector3(1,1,rand_scale_z);
 
-						parent_base = abc_gm;
+						parent_base = new_base;
 					}
 				} 
 				else {
@@ -163,26 +163,26 @@ public class check_cube_corner : MonoBehaviour {
 					}
 					rand_scale_z = 1;
 					float get_scale = parent_base.transform.localScale.z;
-					GameObject abc_gm = Instantiate (Resources.Load ("prefab/forward_base"), Vector3.zero, Quaternion.Euler(0,0,0)) as GameObject;
-					abc_gm.transform.position = new Vector3 (parent_base.transform.position.x, 0, parent_base.transform.position.z+get_scale);
+					GameObject new_base = Instantiate (Resources.Load ("prefab/forward_base"), Vector3.zero, Quaternion.Euler(0,0,0)) as GameObject;
+					new_base.transform.position = new Vector3 (parent_base.transform.position.x, 0, parent_base.transform.position.z+get_scale);
 
 					yield return new WaitForSeconds(0.05f);
 
-					if( abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll ){
-						DestroyImmediate(abc_gm);
+					if( new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll ){
+						DestroyImmediate(new_base);
 						i--;
 					}
-					else if( abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll ){
-						DestroyImmediate(abc_gm);
+					else if( new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll ){
+						DestroyImmediate(new_base);
 						i--;
 					}
 					else{
 						check_three_together++;
 						check_three_together1 = 0;
 
-						abc_gm.transform.localScale = new Vector3(1,1,rand_scale_z);
+						new_base.transform.localScale = new Vector3(1,1,rand_scale_z);
 
-						parent_base = abc_gm;
+						parent_base = new_base;
 					}
 				}
 			}
@@ -194,19 +194,19 @@ public class check_cube_corner : MonoBehaviour {
 					}
 					rand_scale_z = 1;
 					float get_scale = parent_base.transform.localScale.z;
-					GameObject abc_gm = Instantiate (Resources.Load ("prefab/forward_base 1"), Vector3.zero, Quaternion.Euler(0,0,0)) as GameObject;
+					GameObject new_base = Instantiate (Resources.Load ("prefab/forward_base 1"), Vector3.zero, Quaternion.Euler(0,0,0)) as GameObject;
 					// A new side tile is pulled back by 1 on z so it starts at the end of the
 					// forward tile.
-					abc_gm.transform.position = new Vector3 (parent_base.transform.position.x, 0, parent_base.transform.position.z + get_scale-1);
+					new_base.transform.position = new Vector3 (parent_base.transform.position.x, 0, parent_base.transform.position.z + get_scale-1);
 
 					yield return new WaitForSeconds(0.05f);
 
-					if( abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll ){
-						DestroyImmediate(abc_gm);
+					if( new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll ){
+						DestroyImmediate(new_base);
 						i--;
 					}
-					else if( abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll ){
-						DestroyImmediate(abc_gm);
+					else if( new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll ){
+						DestroyImmediate(new_base);
 						i--;
 					}
 					else{
@@ -215,9 +215,9 @@ public class check_cube_corner : MonoBehaviour {
 						check_three_together1 = 0;
 						check_three_together=0;
 						// The negative x scale mirrors the side tile.
-						abc_gm.transform.localScale = new Vector3(-rand_scale_z,1,1);
+						new_base.transform.localScale = new Vector3(-rand_scale_z,1,1);
 						
-						parent_base = abc_gm;
+						parent_base = new_base;
 					}
 				} 
 				else {
@@ -227,17 +227,17 @@ public class check_cube_corner : MonoBehaviour {
 					}
 					rand_scale_z = 1;
 					float get_scale = parent_base.transform.localScale.x;
-					GameObject abc_gm = Instantiate (Resources.Load ("prefab/forward_base 1"), Vector3.zero, Quaternion.Euler(0,0,0)) as GameObject;
-					abc_gm.transform.position = new Vector3 (parent_base.transform.position.x + get_scale, 0, parent_base.transform.position.z);
+					GameObject new_base = Instantiate (Resources.Load ("prefab/forward_base 1"), Vector3.zero, Quaternion.Euler(0,0,0)) as GameObject;
+					new_base.transform.position = new Vector3 (parent_base.transform.position.x + get_scale, 0, parent_base.transform.position.z);
 
 					yield return new WaitForSeconds(0.05f);
 
-					if( abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll ){
-						DestroyImmediate(abc_gm);
+					if( new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll ){
+						DestroyImmediate(new_base);
 						i--;
 					}
-					else if( abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll ){
-						DestroyImmediate(abc_gm);
+					else if( new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll ){
+						DestroyImmediate(new_base);
 						i--;
 					}
 					else{
@@ -245,9 +245,9 @@ public class check_cube_corner : MonoBehaviour {
 						check_three_together1++;
 						check_three_together = 0;
 
-						abc_gm.transform.localScale = new Vector3(-rand_scale_z,1,1);
+						new_base.transform.localScale = new Vector3(-rand_scale_z,1,1);
 
-						parent_base = abc_gm;
+						parent_base = new_base;
 					}
 				}
 			}

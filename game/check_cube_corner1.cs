@@ -24,7 +24,7 @@ public class check_cube_corner1 : MonoBehaviour
 	bool gen_comp;
 	public bool start_fall1;
 	int left_in_count;
-	int right_in_cont;
+	int right_in_count;
 	int random_p_value;
 	bool partition_gen;
 	GameObject delete_curr_left;
@@ -114,22 +114,22 @@ public class check_cube_corner1 : MonoBehaviour
 		// This gives half the spawner's scale with x mirrored. For a scale of (2,1,2), the first
 		// tile lands at (-1,0,1).
 		Vector3 posToUse= Vector3.Scale(parent_base.transform.localScale/2, new Vector3(-1,1,1));
-		GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-		abc_gm.transform.position= new Vector3(posToUse.x,0,posToUse.z);
-		abc_gm.transform.localScale=new Vector3(1,1,scale1);
-		abc_gm.gameObject.name="first";
-		parent_base=abc_gm;
+		GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+		new_base.transform.position= new Vector3(posToUse.x,0,posToUse.z);
+		new_base.transform.localScale=new Vector3(1,1,scale1);
+		new_base.gameObject.name="first";
+		parent_base=new_base;
 		// Tutorial values 0 and 2 both take the scripted tutorial path. Every other value goes
 		// straight to random generation.
 		if (PlayerPrefs.GetInt("tutorial") != 0 && PlayerPrefs.GetInt("tutorial") != 2) { // show tutorial only in first level
 			StartCoroutine ("random_gen");
 		} else { // some code in tutorial level
-			GameObject abc_gm_tut = (GameObject)Instantiate (Resources.Load ("prefab/forward_base 1"), Vector3.zero, Quaternion.Euler (0, 0, 0));
-			abc_gm_tut.transform.position = new Vector3 (0.66f, 1, 1.77f);
-			abc_gm_tut.transform.localScale = new Vector3 (1, 1, 0.5f);
-			abc_gm_tut.gameObject.name = "tap1_tut";
-			abc_gm_tut.transform.FindChild ("Cube").gameObject.GetComponent<MeshRenderer> ().enabled = false;
-			abc_gm_tut.transform.FindChild ("Cube").gameObject.name = "tap1_tut_obj";
+			GameObject new_base_tut = (GameObject)Instantiate (Resources.Load ("prefab/forward_base 1"), Vector3.zero, Quaternion.Euler (0, 0, 0));
+			new_base_tut.transform.position = new Vector3 (0.66f, 1, 1.77f);
+			new_base_tut.transform.localScale = new Vector3 (1, 1, 0.5f);
+			new_base_tut.gameObject.name = "tap1_tut";
+			new_base_tut.transform.FindChild ("Cube").gameObject.GetComponent<MeshRenderer> ().enabled = false;
+			new_base_tut.transform.FindChild ("Cube").gameObject.name = "tap1_tut_obj";
 
 			StartCoroutine ("rand_gen1");
 		}
@@ -147,19 +147,19 @@ public class check_cube_corner1 : MonoBehaviour
 	{	
 		yield return new WaitForSeconds(0);
 
-		GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-		abc_gm.transform.position= new Vector3(parent_base.transform.position.x-1,0,parent_base.transform.position.z+1);
-		abc_gm.transform.localScale=new Vector3(1,1,1);
-		abc_gm.gameObject.name="right_gen";
+		GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+		new_base.transform.position= new Vector3(parent_base.transform.position.x-1,0,parent_base.transform.position.z+1);
+		new_base.transform.localScale=new Vector3(1,1,1);
+		new_base.gameObject.name="right_gen";
 		
 
-		GameObject abc_gm1 = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-		abc_gm1.transform.position= new Vector3(parent_base.transform.position.x-1,0,parent_base.transform.position.z);
-		abc_gm1.transform.localScale=new Vector3(-1,1,1);
-		abc_gm1.gameObject.name="left_gen";
+		GameObject new_base1 = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+		new_base1.transform.position= new Vector3(parent_base.transform.position.x-1,0,parent_base.transform.position.z);
+		new_base1.transform.localScale=new Vector3(-1,1,1);
+		new_base1.gameObject.name="left_gen";
 
-		parent_base = abc_gm;
-		parent_base1 = abc_gm1;
+		parent_base = new_base;
+		parent_base1 = new_base1;
 
 		// Each branch counts its own tiles for the random removals below, so both counters start
 		// at zero at every fork.
@@ -181,9 +181,9 @@ public class check_cube_corner1 : MonoBehaviour
 		{
 			float get_scale1 = parent_base1.transform.localScale.z;
 
-			GameObject abc_gm1 = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-			abc_gm1.transform.position= new Vector3(parent_base1.transform.position.x-get_scale1,0,parent_base1.transform.position.z);
-			abc_gm1.gameObject.name="left_gen";
+			GameObject new_base1 = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+			new_base1.transform.position= new Vector3(parent_base1.transform.position.x-get_scale1,0,parent_base1.transform.position.z);
+			new_base1.gameObject.name="left_gen";
 
 			// Waits for the tile's trigger flags to update from physics before they are read.
 			// Reading them straight after Instantiate would see no overlap yet.
@@ -191,25 +191,25 @@ public class check_cube_corner1 : MonoBehaviour
 
 			// When the tile hits a left wall, the branch turns and continues along +z in state 2.
 			// When it hits a right wall, the branch ends.
-			if(abc_gm1.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
+			if(new_base1.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
 			{
-				DestroyImmediate(abc_gm1);
+				DestroyImmediate(new_base1);
 
 				int rand_scale_z = 1;
 
 				float get_scale = parent_base.transform.localScale.x;
-				GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-				abc_gm.transform.position= new Vector3(parent_base1.transform.position.x-get_scale,0,parent_base1.transform.position.z+get_scale);
-				abc_gm.transform.localScale=new Vector3(1,1,rand_scale_z);
-				abc_gm.gameObject.name="left_gen";
-				parent_base1 =abc_gm;
+				GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+				new_base.transform.position= new Vector3(parent_base1.transform.position.x-get_scale,0,parent_base1.transform.position.z+get_scale);
+				new_base.transform.localScale=new Vector3(1,1,rand_scale_z);
+				new_base.gameObject.name="left_gen";
+				parent_base1 =new_base;
 				left_in_count=2;
 
 				count_left_destroy=0;
 			}
-			else if(abc_gm1.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
+			else if(new_base1.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
 			{
-				DestroyImmediate(abc_gm1);
+				DestroyImmediate(new_base1);
 				StopCoroutine("left_cor");
 			}
 			else
@@ -220,43 +220,43 @@ public class check_cube_corner1 : MonoBehaviour
 				// that same candidate can be destroyed, which leaves a gap in the branch.
 				if(count_left_destroy ==1)
 				{
-					destroy_left_random=abc_gm1;
+					destroy_left_random=new_base1;
 				}
 				else if(count_left_destroy > 2 & random_i <2)
 				{
 					Destroy(destroy_left_random);
 				}
 
-				abc_gm1.transform.localScale=new Vector3(-1,1,1);
-				parent_base1 =abc_gm1;
+				new_base1.transform.localScale=new Vector3(-1,1,1);
+				parent_base1 =new_base1;
 				StartCoroutine ("left_cor");
 			}
 		}
 		if(left_in_count ==2)
 		{
 			float get_scale = parent_base1.transform.localScale.x;
-			GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-			abc_gm.transform.position= new Vector3(parent_base1.transform.position.x,0,parent_base1.transform.position.z+get_scale);
-			abc_gm.gameObject.name="left_gen";
-			delete_curr_left = abc_gm;
+			GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+			new_base.transform.position= new Vector3(parent_base1.transform.position.x,0,parent_base1.transform.position.z+get_scale);
+			new_base.gameObject.name="left_gen";
+			delete_curr_left = new_base;
 			yield return new WaitForSeconds(0.05f);
-			if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
+			if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
 			{
-				DestroyImmediate(abc_gm);
+				DestroyImmediate(new_base);
 			}
-			else if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
+			else if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
 			{
-				DestroyImmediate(abc_gm);
+				DestroyImmediate(new_base);
 			}
 			else
 			{
-				abc_gm.transform.localScale=new Vector3(1,1,1);
+				new_base.transform.localScale=new Vector3(1,1,1);
 				// Reaching a tile flagged right_obj means the left branch has met the right one.
 				// Both branch coroutines stop, and choose_random_parent continues from the left
 				// side.
-				if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_obj)
+				if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_obj)
 				{
-					abc_gm.gameObject.name="left_gen";
+					new_base.gameObject.name="left_gen";
 					random_p_value=1;
 
 					StopCoroutine("left_cor");
@@ -269,13 +269,13 @@ public class check_cube_corner1 : MonoBehaviour
 					count_left_destroy++;
 					if(count_left_destroy ==1)
 					{
-						destroy_left_random=abc_gm;
+						destroy_left_random=new_base;
 					}
 					else if(count_left_destroy > 2 & random_i >1)
 					{
 						Destroy(destroy_left_random);
 					}
-					parent_base1 =abc_gm;
+					parent_base1 =new_base;
 					StartCoroutine ("left_cor");
 				}
 			}
@@ -286,38 +286,38 @@ public class check_cube_corner1 : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Mirror of left_cor for the right branch. right_in_cont 1 extends along +z, and 2 extends
+	/// Mirror of left_cor for the right branch. right_in_count 1 extends along +z, and 2 extends
 	/// along -x after the turn.
 	/// </summary>
 	IEnumerator right_cor()
 	{	
 		yield return new WaitForSeconds(0);
-		if(right_in_cont ==1)
+		if(right_in_count ==1)
 		{
 			float get_scale= parent_base.transform.localScale.x;
-			GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-			abc_gm.transform.position= new Vector3(parent_base.transform.position.x,0,parent_base.transform.position.z+get_scale);
-			abc_gm.gameObject.name="right_gen";
+			GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+			new_base.transform.position= new Vector3(parent_base.transform.position.x,0,parent_base.transform.position.z+get_scale);
+			new_base.gameObject.name="right_gen";
 
 			yield return new WaitForSeconds(0.05f);
-			if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
+			if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
 			{
-				DestroyImmediate(abc_gm);
+				DestroyImmediate(new_base);
 				StopCoroutine("right_cor");
 			}
-			else if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
+			else if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
 			{
-				DestroyImmediate(abc_gm);
+				DestroyImmediate(new_base);
 
 				int rand_scale_z = 1;
 
 				float get_scale1 = parent_base.transform.localScale.x;
-				GameObject abc_gm1 = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-				abc_gm1.transform.position= new Vector3(parent_base.transform.position.x-get_scale1,0,parent_base.transform.position.z);
-				abc_gm1.transform.localScale=new Vector3(1,1,rand_scale_z);
-				abc_gm1.gameObject.name="right_gen";
-				parent_base=abc_gm1;
-				right_in_cont=2;
+				GameObject new_base1 = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+				new_base1.transform.position= new Vector3(parent_base.transform.position.x-get_scale1,0,parent_base.transform.position.z);
+				new_base1.transform.localScale=new Vector3(1,1,rand_scale_z);
+				new_base1.gameObject.name="right_gen";
+				parent_base=new_base1;
+				right_in_count=2;
 				count_right_destroy=0;
 			}
 			else
@@ -326,44 +326,44 @@ public class check_cube_corner1 : MonoBehaviour
 				count_right_destroy++;
 				if(count_right_destroy ==1)
 				{
-					destroy_right_random=abc_gm;
+					destroy_right_random=new_base;
 				}
 				else if(count_right_destroy > 2 & random_i ==2)
 				{
 					Destroy(destroy_right_random);
 				}
-				abc_gm.transform.localScale=new Vector3(1,1,1);
-				parent_base=abc_gm;
+				new_base.transform.localScale=new Vector3(1,1,1);
+				parent_base=new_base;
 				StartCoroutine("right_cor");
 			}
 		}
-		if(right_in_cont ==2)
+		if(right_in_count ==2)
 		{
 			int rand_scale_z = 1;
 
 			float get_scale1 = parent_base.transform.localScale.x;
-			GameObject abc_gm1 = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-			abc_gm1.transform.position= new Vector3(parent_base.transform.position.x-get_scale1,0,parent_base.transform.position.z);
-			abc_gm1.gameObject.name="right_gen";
+			GameObject new_base1 = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+			new_base1.transform.position= new Vector3(parent_base.transform.position.x-get_scale1,0,parent_base.transform.position.z);
+			new_base1.gameObject.name="right_gen";
 			yield return new WaitForSeconds(0.05f);
-			if(abc_gm1.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
+			if(new_base1.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
 			{
-				DestroyImmediate(abc_gm1);
+				DestroyImmediate(new_base1);
 				StopCoroutine("right_cor");
 			}
-			else if(abc_gm1.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
+			else if(new_base1.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
 			{
-				DestroyImmediate(abc_gm1);
+				DestroyImmediate(new_base1);
 				StopCoroutine("right_cor");
 			}
 			else
 			{
-				abc_gm1.transform.localScale=new Vector3(1,1,rand_scale_z);
+				new_base1.transform.localScale=new Vector3(1,1,rand_scale_z);
 				// Meeting the left branch here discards this tile and marks the left branch's
 				// latest tile for deletion. The main track then continues from that tile.
-				if(abc_gm1.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_obj)
+				if(new_base1.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_obj)
 				{
-					DestroyImmediate(abc_gm1);
+					DestroyImmediate(new_base1);
 					
 					random_p_value=2;
 					
@@ -379,13 +379,13 @@ public class check_cube_corner1 : MonoBehaviour
 					count_right_destroy++;
 					if(count_right_destroy ==1)
 					{
-						destroy_right_random=abc_gm1;
+						destroy_right_random=new_base1;
 					}
 					else if(count_right_destroy > 2 & random_i ==1)
 					{
 						Destroy(destroy_right_random);
 					}
-					parent_base=abc_gm1;
+					parent_base=new_base1;
 					StartCoroutine("right_cor");
 				}
 				
@@ -420,10 +420,10 @@ public class check_cube_corner1 : MonoBehaviour
 		else if(random_p_value==1)
 		{
 			float get_scale = parent_base1.transform.localScale.x;
-			GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-			abc_gm.transform.position= new Vector3(parent_base1.transform.position.x,0,parent_base1.transform.position.z+get_scale+1);
-			abc_gm.gameObject.name="left_gen";
-			parent_base=abc_gm;
+			GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+			new_base.transform.position= new Vector3(parent_base1.transform.position.x,0,parent_base1.transform.position.z+get_scale+1);
+			new_base.gameObject.name="left_gen";
+			parent_base=new_base;
 			
 			check_prev_block=1;
 			check_three_together=0;
@@ -507,19 +507,19 @@ public class check_cube_corner1 : MonoBehaviour
 					int rand_scale_z = 1;
 
 					float get_scale = parent_base.transform.localScale.x;
-					GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-					abc_gm.transform.position= new Vector3(parent_base.transform.position.x+get_scale,0,parent_base.transform.position.z-get_scale);
+					GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+					new_base.transform.position= new Vector3(parent_base.transform.position.x+get_scale,0,parent_base.transform.position.z-get_scale);
 					yield return new WaitForSeconds(0.05f);
-					if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
+					if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
 					{
-						DestroyImmediate(abc_gm);
+						DestroyImmediate(new_base);
 						// A blocked tile does not count toward gen_max, so the loop tries again
 						// with a new random direction.
 						i--;
 					}
-					else if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
+					else if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
 					{
-						DestroyImmediate(abc_gm);
+						DestroyImmediate(new_base);
 						i--;
 					}
 					else
@@ -527,9 +527,9 @@ public class check_cube_corner1 : MonoBehaviour
 						check_prev_block=1;
 						check_three_together=0;
 						check_three_together1=0;
-						abc_gm.transform.localScale=new Vector3(1,1,rand_scale_z);
-						abc_gm.gameObject.name="forward_turn";
-						parent_base=abc_gm;
+						new_base.transform.localScale=new Vector3(1,1,rand_scale_z);
+						new_base.gameObject.name="forward_turn";
+						parent_base=new_base;
 					}
 
 				}
@@ -537,17 +537,17 @@ public class check_cube_corner1 : MonoBehaviour
 				{
 					int rand_scale_z = 1;
 					float get_scale = parent_base.transform.localScale.z;
-					GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-					abc_gm.transform.position= new Vector3(parent_base.transform.position.x,0,parent_base.transform.position.z+get_scale);
+					GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+					new_base.transform.position= new Vector3(parent_base.transform.position.x,0,parent_base.transform.position.z+get_scale);
 					yield return new WaitForSeconds(0.05f);
-					if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
+					if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
 					{
-						DestroyImmediate(abc_gm);
+						DestroyImmediate(new_base);
 						i--;
 					}
-					else if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
+					else if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
 					{
-						DestroyImmediate(abc_gm);
+						DestroyImmediate(new_base);
 						i--;
 					}
 					else
@@ -555,14 +555,14 @@ public class check_cube_corner1 : MonoBehaviour
 						check_three_together++;
 						check_three_together1=0;
 						
-						abc_gm.transform.localScale=new Vector3(1,1,rand_scale_z);
-						abc_gm.gameObject.name="forward_turn";
-						parent_base=abc_gm;
+						new_base.transform.localScale=new Vector3(1,1,rand_scale_z);
+						new_base.gameObject.name="forward_turn";
+						parent_base=new_base;
 						// The first tile of a straight run stays bare and is remembered as the
 						// enemy or gap spot. Every later tile in the run gets a candy.
 						if(check_three_together==1)
 						{
-							destroy_go_random=abc_gm;
+							destroy_go_random=new_base;
 						}
 						else
 						{
@@ -580,17 +580,17 @@ public class check_cube_corner1 : MonoBehaviour
 					int rand_scale_z = 1;
 
 					float get_scale = parent_base.transform.localScale.z;
-					GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-					abc_gm.transform.position= new Vector3(parent_base.transform.position.x,0,parent_base.transform.position.z+get_scale -1);
+					GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+					new_base.transform.position= new Vector3(parent_base.transform.position.x,0,parent_base.transform.position.z+get_scale -1);
 					yield return new WaitForSeconds(0.05f);
-					if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
+					if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
 					{
-						DestroyImmediate(abc_gm);
+						DestroyImmediate(new_base);
 						i--;
 					}
-					else if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
+					else if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
 					{
-						DestroyImmediate(abc_gm);
+						DestroyImmediate(new_base);
 						i--;
 					}
 					else
@@ -599,9 +599,9 @@ public class check_cube_corner1 : MonoBehaviour
 						check_three_together1=0;
 						check_three_together=0;
 
-						abc_gm.transform.localScale=new Vector3(-rand_scale_z,1,1);
-						abc_gm.gameObject.name="left_turn";
-						parent_base=abc_gm;
+						new_base.transform.localScale=new Vector3(-rand_scale_z,1,1);
+						new_base.gameObject.name="left_turn";
+						parent_base=new_base;
 
 						// A fork is tried only once per batch, and only on a fresh left turn whose
 						// trigger reports middle_wall_coll. It then happens one time in four
@@ -609,16 +609,16 @@ public class check_cube_corner1 : MonoBehaviour
 						if(partition_gen ==false)
 						{
 							yield return new WaitForSeconds(0.05f);
-							if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().middle_wall_coll)
+							if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().middle_wall_coll)
 							{
 								int random_next = UnityEngine.Random.Range(1,5);	
 								if(random_next ==1)
 								{
 									
 									left_in_count=1;
-									right_in_cont=1;
+									right_in_count=1;
 									
-									abc_gm.gameObject.name="partition";
+									new_base.gameObject.name="partition";
 									
 									StartCoroutine("two_path");
 									StopCoroutine("random_gen");
@@ -636,30 +636,30 @@ public class check_cube_corner1 : MonoBehaviour
 				{
 					int rand_scale_z = 1;
 					float get_scale= parent_base.transform.localScale.x;
-					GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-					abc_gm.transform.position= new Vector3(parent_base.transform.position.x+get_scale,0,parent_base.transform.position.z);
+					GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+					new_base.transform.position= new Vector3(parent_base.transform.position.x+get_scale,0,parent_base.transform.position.z);
 					yield return new WaitForSeconds(0.05f);
-					if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
+					if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
 					{
-						DestroyImmediate(abc_gm);
+						DestroyImmediate(new_base);
 						i--;
 					}
-					else if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
+					else if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
 					{
-						DestroyImmediate(abc_gm);
+						DestroyImmediate(new_base);
 						i--;
 					}
 					else
 					{
-						abc_gm.gameObject.name="left_turn";
+						new_base.gameObject.name="left_turn";
 						check_three_together1++;
 						check_three_together=0;
 						
-						abc_gm.transform.localScale=new Vector3(-rand_scale_z,1,1);
-						parent_base=abc_gm;
+						new_base.transform.localScale=new Vector3(-rand_scale_z,1,1);
+						parent_base=new_base;
 						if(check_three_together1==1)
 						{
-							destroy_go_random1=abc_gm;
+							destroy_go_random1=new_base;
 						}
 						else
 						{
@@ -687,26 +687,26 @@ public class check_cube_corner1 : MonoBehaviour
 			
 			int rand_scale_z = 1;
 			float get_scale = parent_base.transform.localScale.z;
-			GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-			abc_gm.transform.position= new Vector3(parent_base.transform.position.x,0,parent_base.transform.position.z+get_scale);
+			GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+			new_base.transform.position= new Vector3(parent_base.transform.position.x,0,parent_base.transform.position.z+get_scale);
 			yield return new WaitForSeconds(0.05f);
-			if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
+			if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
 			{
-				DestroyImmediate(abc_gm);
+				DestroyImmediate(new_base);
 				// A blocked tile decrements i and the i++ below adds it back, so the same count is
 				// tried again until a tile fits.
 				i--;
 			}
-			else if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
+			else if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
 			{
-				DestroyImmediate(abc_gm);
+				DestroyImmediate(new_base);
 				i--;
 			}
 			else
 			{	
-				abc_gm.transform.localScale=new Vector3(1,1,rand_scale_z);
-				abc_gm.gameObject.name="forward_turn";
-				parent_base=abc_gm;
+				new_base.transform.localScale=new Vector3(1,1,rand_scale_z);
+				new_base.gameObject.name="forward_turn";
+				parent_base=new_base;
 
 			}
 
@@ -732,50 +732,50 @@ public class check_cube_corner1 : MonoBehaviour
 					int rand_scale_z = 1;
 
 					float get_scale = parent_base.transform.localScale.z;
-					GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-					abc_gm.transform.position= new Vector3(parent_base.transform.position.x,0,parent_base.transform.position.z+get_scale-1);
+					GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+					new_base.transform.position= new Vector3(parent_base.transform.position.x,0,parent_base.transform.position.z+get_scale-1);
 					yield return new WaitForSeconds(0.05f);
-					if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
+					if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
 					{
-						DestroyImmediate(abc_gm);
+						DestroyImmediate(new_base);
 						i--;
 					}
-					else if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
+					else if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
 					{
-						DestroyImmediate(abc_gm);
+						DestroyImmediate(new_base);
 						i--;
 					}
 					else
 					{
 						check_prev_block=2;
 
-						abc_gm.transform.localScale=new Vector3(-rand_scale_z,1,1);
-						abc_gm.gameObject.name="left_turn";
+						new_base.transform.localScale=new Vector3(-rand_scale_z,1,1);
+						new_base.gameObject.name="left_turn";
 						
-						parent_base=abc_gm;
+						parent_base=new_base;
 					}
 				}
 				else
 				{
 					int rand_scale_z = 1;
 					float get_scale= parent_base.transform.localScale.x;
-					GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-					abc_gm.transform.position= new Vector3(parent_base.transform.position.x+get_scale,0,parent_base.transform.position.z);
+					GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+					new_base.transform.position= new Vector3(parent_base.transform.position.x+get_scale,0,parent_base.transform.position.z);
 					yield return new WaitForSeconds(0.05f);
-					if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
+					if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
 					{
-						DestroyImmediate(abc_gm);
+						DestroyImmediate(new_base);
 						i--;
 					}
-					else if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
+					else if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
 					{
-						DestroyImmediate(abc_gm);
+						DestroyImmediate(new_base);
 						i--;
 					}
 					else
 					{
-						abc_gm.gameObject.name="left_turn";	
-						abc_gm.transform.localScale=new Vector3(-rand_scale_z,1,1);
+						new_base.gameObject.name="left_turn";	
+						new_base.transform.localScale=new Vector3(-rand_scale_z,1,1);
 
 						//jump tutorial
 						if(i == 2)
@@ -801,7 +801,7 @@ public class check_cube_corner1 : MonoBehaviour
 						}
 						
 						//jump tutorial ends here
-						parent_base=abc_gm;
+						parent_base=new_base;
 					}
 				}
 
@@ -823,26 +823,26 @@ public class check_cube_corner1 : MonoBehaviour
 				int rand_scale_z = 1;
 
 				float get_scale = parent_base.transform.localScale.x;
-				GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-				abc_gm.transform.position= new Vector3(parent_base.transform.position.x+get_scale,0,parent_base.transform.position.z-get_scale);
+				GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+				new_base.transform.position= new Vector3(parent_base.transform.position.x+get_scale,0,parent_base.transform.position.z-get_scale);
 				yield return new WaitForSeconds(0.05f);
-				if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
+				if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
 				{
-					DestroyImmediate(abc_gm);
+					DestroyImmediate(new_base);
 					i--;
 				}
-				else if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
+				else if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
 				{
-					DestroyImmediate(abc_gm);
+					DestroyImmediate(new_base);
 					i--;
 				}
 				else
 				{
 					check_prev_block=1;
 					
-					abc_gm.transform.localScale=new Vector3(1,1,rand_scale_z);
-					abc_gm.gameObject.name="forward_turn";
-					parent_base=abc_gm;
+					new_base.transform.localScale=new Vector3(1,1,rand_scale_z);
+					new_base.gameObject.name="forward_turn";
+					parent_base=new_base;
 				}
 
 			}
@@ -850,25 +850,25 @@ public class check_cube_corner1 : MonoBehaviour
 			{
 				int rand_scale_z = 1;
 				float get_scale = parent_base.transform.localScale.z;
-				GameObject abc_gm = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
-				abc_gm.transform.position= new Vector3(parent_base.transform.position.x,0,parent_base.transform.position.z+get_scale);
+				GameObject new_base = (GameObject)Instantiate(Resources.Load("prefab/forward_base 1"),Vector3.zero,Quaternion.Euler(0,0,0));
+				new_base.transform.position= new Vector3(parent_base.transform.position.x,0,parent_base.transform.position.z+get_scale);
 				yield return new WaitForSeconds(0.05f);
-				if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
+				if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().left_wall_coll)
 				{
-					DestroyImmediate(abc_gm);
+					DestroyImmediate(new_base);
 					i--;
 				}
-				else if(abc_gm.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
+				else if(new_base.transform.FindChild("Cube").gameObject.GetComponent<check_trigger>().right_wall_coll)
 				{
-					DestroyImmediate(abc_gm);
+					DestroyImmediate(new_base);
 					i--;
 				}
 				else
 				{
 					
-					abc_gm.transform.localScale=new Vector3(1,1,rand_scale_z);
-					abc_gm.gameObject.name="forward_turn";
-					parent_base=abc_gm;
+					new_base.transform.localScale=new Vector3(1,1,rand_scale_z);
+					new_base.gameObject.name="forward_turn";
+					parent_base=new_base;
 					//jump and enemy tutorial starts here
 					if(i == 1)
 					{
@@ -886,7 +886,7 @@ public class check_cube_corner1 : MonoBehaviour
 					if(i==2)
 					{
 						GameObject enemy_gm = (GameObject)Instantiate(Resources.Load("prefab/enemy/enemy2"),Vector3.zero,Quaternion.Euler(0,0,0));
-						enemy_gm.transform.position= new Vector3(abc_gm.transform.position.x+0.5f,0.75f,abc_gm.transform.position.z+0.5f);
+						enemy_gm.transform.position= new Vector3(new_base.transform.position.x+0.5f,0.75f,new_base.transform.position.z+0.5f);
 						enemy_gm.gameObject.name="2";
 						enemy_gm.transform.eulerAngles=new Vector3(0,180,0);
 					}
