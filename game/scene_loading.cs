@@ -45,9 +45,9 @@ public class scene_loading : MonoBehaviour
 		int random_mat = Random.Range(0, 18);  
 		if(random_mat <= 3)
 		{	
-			GameObject bonus_yt = Instantiate(Resources.Load("prefab/camera/b_cam"),Vector3.zero, Quaternion.Euler(0, 0,0)) as GameObject;
-			bonus_yt.transform.position = new Vector3(3.89f, 2.94f, -3.908108f);
-			bonus_yt.transform.eulerAngles = new Vector3(21.4f, -45, 0);
+			GameObject blue_cam = Instantiate(Resources.Load("prefab/camera/b_cam"),Vector3.zero, Quaternion.Euler(0, 0,0)) as GameObject;
+			blue_cam.transform.position = new Vector3(3.89f, 2.94f, -3.908108f);
+			blue_cam.transform.eulerAngles = new Vector3(21.4f, -45, 0);
 			
 			// Range's upper bound is exclusive, so 1 to 5 here; case 6 is never reached, and 1 and
 			// 2 share a look, making it twice as likely.
@@ -65,9 +65,9 @@ public class scene_loading : MonoBehaviour
 		}
 		else if(random_mat > 3 && random_mat <= 6)
 		{
-			GameObject dark_blue_yt = Instantiate(Resources.Load("prefab/camera/db_cam"),Vector3.zero, Quaternion.Euler(0, 0,0)) as GameObject;
-			dark_blue_yt.transform.position = new Vector3(3.89f, 2.94f, -3.908108f);
-			dark_blue_yt.transform.eulerAngles = new Vector3(21.4f, -45, 0);
+			GameObject dark_blue_cam = Instantiate(Resources.Load("prefab/camera/db_cam"),Vector3.zero, Quaternion.Euler(0, 0,0)) as GameObject;
+			dark_blue_cam.transform.position = new Vector3(3.89f, 2.94f, -3.908108f);
+			dark_blue_cam.transform.eulerAngles = new Vector3(21.4f, -45, 0);
 			
 			// Gives 1 to 4; case 5 is never reached.
 			int rand_select = Random.Range(1,5);
@@ -83,9 +83,9 @@ public class scene_loading : MonoBehaviour
 		}
 		else if(random_mat > 6 && random_mat <= 9)
 		{
-			GameObject dark_magenta_yt = Instantiate(Resources.Load("prefab/camera/dm_cam"),Vector3.zero, Quaternion.Euler(0, 0,0)) as GameObject;
-			dark_magenta_yt.transform.position = new Vector3(3.89f, 2.94f, -3.908108f);
-			dark_magenta_yt.transform.eulerAngles = new Vector3(21.4f, -45, 0);
+			GameObject dark_magenta_cam = Instantiate(Resources.Load("prefab/camera/dm_cam"),Vector3.zero, Quaternion.Euler(0, 0,0)) as GameObject;
+			dark_magenta_cam.transform.position = new Vector3(3.89f, 2.94f, -3.908108f);
+			dark_magenta_cam.transform.eulerAngles = new Vector3(21.4f, -45, 0);
 			// Gives 1 to 3; case 4 is never reached, and cases 1 and 2 share a look.
 			int rand_select = Random.Range(1,4);
 			switch(rand_select)
@@ -99,9 +99,9 @@ public class scene_loading : MonoBehaviour
 		}
 		else if(random_mat > 9 && random_mat <= 12)
 		{
-			GameObject green_yt = Instantiate(Resources.Load("prefab/camera/g_cam"),Vector3.zero, Quaternion.Euler(0, 0,0)) as GameObject;
-			green_yt.transform.position = new Vector3(3.89f, 2.94f, -3.908108f);
-			green_yt.transform.eulerAngles = new Vector3(21.4f, -45, 0);
+			GameObject green_cam = Instantiate(Resources.Load("prefab/camera/g_cam"),Vector3.zero, Quaternion.Euler(0, 0,0)) as GameObject;
+			green_cam.transform.position = new Vector3(3.89f, 2.94f, -3.908108f);
+			green_cam.transform.eulerAngles = new Vector3(21.4f, -45, 0);
 			// Gives 1 to 3; case 4 is never reached, and cases 1 and 2 share a look.
 			int rand_select = Random.Range(1,4);
 			switch(rand_select)
@@ -115,17 +115,17 @@ public class scene_loading : MonoBehaviour
 		}
 		else if(random_mat > 12 && random_mat <= 15)
 		{
-			GameObject magenta_yt = Instantiate(Resources.Load("prefab/camera/m_cam"),Vector3.zero, Quaternion.Euler(0, 0,0)) as GameObject;
-			magenta_yt.transform.position = new Vector3(3.89f, 2.94f, -3.908108f);
-			magenta_yt.transform.eulerAngles = new Vector3(21.4f, -45, 0);
+			GameObject magenta_cam = Instantiate(Resources.Load("prefab/camera/m_cam"),Vector3.zero, Quaternion.Euler(0, 0,0)) as GameObject;
+			magenta_cam.transform.position = new Vector3(3.89f, 2.94f, -3.908108f);
+			magenta_cam.transform.eulerAngles = new Vector3(21.4f, -45, 0);
 			parent_base.GetComponent<MeshRenderer>().material = parent_mat_text[7];
 			child_base.GetComponent<MeshRenderer>().material = m;
 		}
 		else
 		{
-			GameObject yellow_yt = Instantiate(Resources.Load("prefab/camera/y_cam"),Vector3.zero, Quaternion.Euler(0, 0,0)) as GameObject;
-			yellow_yt.transform.position = new Vector3(3.89f, 2.94f, -3.908108f);
-			yellow_yt.transform.eulerAngles = new Vector3(21.4f, -45, 0);
+			GameObject yellow_cam = Instantiate(Resources.Load("prefab/camera/y_cam"),Vector3.zero, Quaternion.Euler(0, 0,0)) as GameObject;
+			yellow_cam.transform.position = new Vector3(3.89f, 2.94f, -3.908108f);
+			yellow_cam.transform.eulerAngles = new Vector3(21.4f, -45, 0);
 			parent_base.GetComponent<MeshRenderer>().material = parent_mat_text[6];
 			child_base.GetComponent<MeshRenderer>().material = y;
 		}
